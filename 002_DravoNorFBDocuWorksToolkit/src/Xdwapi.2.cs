@@ -1689,5 +1689,456 @@ namespace DravoNor.FB.DocuWorks.Toolkit
             }
             return result;
         }
+
+        //******************************************************
+        // ドキュメント情報
+        //******************************************************
+        /// <summary>
+        /// ドキュメントに関する情報を取得する。
+        /// </summary>
+        /// <param name="documentHandle">対象となるドキュメント</param>
+        /// <param name="documentInfo">ドキュメント情報を格納する構造体</param>
+        /// <returns>正常に終了したら0</returns>
+        public static int XDW_GetDocumentInformation(
+                          XDW_DOCUMENT_HANDLE documentHandle,
+                      ref XDW_DOCUMENT_INFO documentInfo)
+        {
+            int result = XDW_E_UNEXPECTED;
+            try
+            {
+                IntPtr wHandle = IntPtr.Zero;
+                if (documentHandle != null)
+                {
+                    wHandle = documentHandle.Handle;
+                }
+                var out_documentInfo = XdwapiInternal.create_XDW_DOCUMENT_INFO();
+                result = XdwapiInternal.XDW_GetDocumentInformation(
+                                 wHandle,
+                                 ref out_documentInfo,
+                                 IntPtr.Zero);
+
+                if (documentInfo != null)
+                {
+                    documentInfo.BinderColor = out_documentInfo.nBinderColor;
+                    documentInfo.BinderSize = out_documentInfo.nBinderSize;
+                    documentInfo.DocType = out_documentInfo.nDocType;
+                    documentInfo.Documents = out_documentInfo.nDocuments;
+                    documentInfo.OriginalData = out_documentInfo.nOriginalData;
+                    documentInfo.Pages = out_documentInfo.nPages;
+                    documentInfo.Permission = out_documentInfo.nPermission;
+                    documentInfo.ShowAnnotations = out_documentInfo.nShowAnnotations;
+                    documentInfo.Version = out_documentInfo.nVersion;
+                }
+            }
+            catch (Exception e)
+            {
+                result = ConvertExceptionToDocuWorksErrorCode(e);
+            }
+            return result;
+        }
+
+        //******************************************************
+        // アノテーション
+        //******************************************************
+        /// <summary>
+        /// ページにアノテーションを貼り付ける。
+        /// </summary>
+        /// <param name="documentHandle">対象となるドキュメント</param>
+        /// <param name="annotationType">アノテーションの種類(XDW_AID_*)</param>
+        /// <param name="page">ページ</param>
+        /// <param name="horPos">左上の横位置</param>
+        /// <param name="verPos">左上の縦位置</param>
+        /// <param name="initialData">初期データ、nullなら既定値</param>
+        /// <param name="annotationHandle">貼り付けたアノテーションのハンドル</param>
+        /// <returns>正常に終了したら0</returns>
+        public static int XDW_AddAnnotation(
+                          XDW_DOCUMENT_HANDLE documentHandle,
+                          int annotationType,
+                          int page,
+                          int horPos,
+                          int verPos,
+                          object initialData,
+                      ref XDW_ANNOTATION_HANDLE annotationHandle)
+        {
+            int result = XDW_E_UNEXPECTED;
+            try
+            {
+                if (annotationHandle == null || initialData != null)
+                {
+                    return XDW_E_INVALIDARG;
+                }
+                IntPtr wHandle = IntPtr.Zero;
+                if (documentHandle != null)
+                {
+                    wHandle = documentHandle.Handle;
+                }
+                IntPtr aHandle = IntPtr.Zero;
+                result = XdwapiInternal.XDW_AddAnnotation(
+                                 wHandle, annotationType, page, horPos, verPos,
+                                 IntPtr.Zero, ref aHandle, IntPtr.Zero);
+                annotationHandle.Handle = aHandle;
+            }
+            catch (Exception e)
+            {
+                result = ConvertExceptionToDocuWorksErrorCode(e);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// アノテーションの属性を設定する。
+        /// </summary>
+        /// <param name="documentHandle">対象となるドキュメント</param>
+        /// <param name="annotationHandle">対象となるアノテーション</param>
+        /// <param name="attributeName">属性名(XDW_ATN_*)</param>
+        /// <param name="attributeType">属性の型(XDW_ATYPE_*)</param>
+        /// <param name="attributeValue">属性値(int または string)</param>
+        /// <returns>正常に終了したら0</returns>
+        public static int XDW_SetAnnotationAttribute(
+                          XDW_DOCUMENT_HANDLE documentHandle,
+                          XDW_ANNOTATION_HANDLE annotationHandle,
+                          string attributeName,
+                          int attributeType,
+                          object attributeValue)
+        {
+            int result = XDW_E_UNEXPECTED;
+            try
+            {
+                IntPtr wHandle = IntPtr.Zero;
+                if (documentHandle != null)
+                {
+                    wHandle = documentHandle.Handle;
+                }
+                IntPtr aHandle = IntPtr.Zero;
+                if (annotationHandle != null)
+                {
+                    aHandle = annotationHandle.Handle;
+                }
+                // A string value goes as UTF-16 text; any other value as an int.
+                if (attributeValue is string)
+                {
+                    result = XdwapiInternal.XDW_SetAnnotationAttributeW(
+                                     wHandle, aHandle, attributeName, attributeType,
+                                     (string)attributeValue, IntPtr.Zero);
+                }
+                else
+                {
+                    int value = Convert.ToInt32(attributeValue);
+                    result = XdwapiInternal.XDW_SetAnnotationAttributeW(
+                                     wHandle, aHandle, attributeName, attributeType,
+                                     ref value, IntPtr.Zero);
+                }
+            }
+            catch (Exception e)
+            {
+                result = ConvertExceptionToDocuWorksErrorCode(e);
+            }
+            return result;
+        }
+
+        //******************************************************
+        // ページフォーム
+        //******************************************************
+        /// <summary>
+        /// ページフォームの属性を設定する。
+        /// </summary>
+        /// <param name="documentHandle">対象となるドキュメントまたはバインダ</param>
+        /// <param name="pageFormType">ページフォームの種類(XDW_PAGEFORM_*)</param>
+        /// <param name="attributeName">属性名(XDW_ATN_*)</param>
+        /// <param name="attributeType">属性の型(XDW_ATYPE_*)</param>
+        /// <param name="attributeValue">属性値(int または string)</param>
+        /// <returns>正常に終了したら0</returns>
+        public static int XDW_SetPageFormAttribute(
+                          XDW_DOCUMENT_HANDLE documentHandle,
+                          int pageFormType,
+                          string attributeName,
+                          int attributeType,
+                          object attributeValue)
+        {
+            int result = XDW_E_UNEXPECTED;
+            try
+            {
+                IntPtr wHandle = IntPtr.Zero;
+                if (documentHandle != null)
+                {
+                    wHandle = documentHandle.Handle;
+                }
+                // Same value rule as XDW_SetAnnotationAttribute.
+                if (attributeValue is string)
+                {
+                    result = XdwapiInternal.XDW_SetPageFormAttributeW(
+                                     wHandle, pageFormType, attributeName, attributeType,
+                                     (string)attributeValue, IntPtr.Zero);
+                }
+                else
+                {
+                    int value = Convert.ToInt32(attributeValue);
+                    result = XdwapiInternal.XDW_SetPageFormAttributeW(
+                                     wHandle, pageFormType, attributeName, attributeType,
+                                     ref value, IntPtr.Zero);
+                }
+            }
+            catch (Exception e)
+            {
+                result = ConvertExceptionToDocuWorksErrorCode(e);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 設定したページフォームを各ページに反映する。
+        /// </summary>
+        /// <param name="documentHandle">対象となるドキュメントまたはバインダ</param>
+        /// <param name="otherPageForm">他のページフォームの扱い(XDW_PAGEFORM_STAY/REMOVE)</param>
+        /// <returns>正常に終了したら0</returns>
+        public static int XDW_UpdatePageForm(
+                          XDW_DOCUMENT_HANDLE documentHandle,
+                          int otherPageForm)
+        {
+            int result = XDW_E_UNEXPECTED;
+            try
+            {
+                IntPtr wHandle = IntPtr.Zero;
+                if (documentHandle != null)
+                {
+                    wHandle = documentHandle.Handle;
+                }
+                result = XdwapiInternal.XDW_UpdatePageForm(wHandle, otherPageForm, IntPtr.Zero);
+            }
+            catch (Exception e)
+            {
+                result = ConvertExceptionToDocuWorksErrorCode(e);
+            }
+            return result;
+        }
+
+        //******************************************************
+        // 自動回転とOCR
+        //******************************************************
+        /// <summary>
+        /// ページの向きを文字の向きに合わせて自動で回転する。
+        /// </summary>
+        /// <param name="documentHandle">対象となるドキュメント</param>
+        /// <param name="page">ページ</param>
+        /// <returns>正常に終了したら0</returns>
+        public static int XDW_RotatePageAuto(XDW_DOCUMENT_HANDLE documentHandle, int page)
+        {
+            int result = XDW_E_UNEXPECTED;
+            try
+            {
+                IntPtr wHandle = IntPtr.Zero;
+                if (documentHandle != null)
+                {
+                    wHandle = documentHandle.Handle;
+                }
+                result = XdwapiInternal.XDW_RotatePageAuto(wHandle, page, IntPtr.Zero);
+            }
+            catch (Exception e)
+            {
+                result = ConvertExceptionToDocuWorksErrorCode(e);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// ページにOCRを実行し、認識した文字をページのテキストにする。
+        /// </summary>
+        /// <param name="documentHandle">対象となるドキュメント</param>
+        /// <param name="page">ページ</param>
+        /// <param name="ocrEngine">OCRエンジン</param>
+        /// <param name="option">OCRオプション、nullなら既定値</param>
+        /// <returns>正常に終了したら0</returns>
+        public static int XDW_ApplyOcr(
+                          XDW_DOCUMENT_HANDLE documentHandle,
+                          int page,
+                          int ocrEngine,
+                          object option)
+        {
+            int result = XDW_E_UNEXPECTED;
+            try
+            {
+                if (option != null)
+                {
+                    return XDW_E_INVALIDARG;
+                }
+                IntPtr wHandle = IntPtr.Zero;
+                if (documentHandle != null)
+                {
+                    wHandle = documentHandle.Handle;
+                }
+                result = XdwapiInternal.XDW_ApplyOcr(wHandle, page, ocrEngine, IntPtr.Zero, IntPtr.Zero);
+            }
+            catch (Exception e)
+            {
+                result = ConvertExceptionToDocuWorksErrorCode(e);
+            }
+            return result;
+        }
+
+        //******************************************************
+        // 署名
+        //******************************************************
+        /// <summary>
+        /// ドキュメントの署名の数を取得する。
+        /// </summary>
+        /// <param name="documentHandle">対象となるドキュメント</param>
+        /// <returns>署名の数、失敗したらXDW_E_*</returns>
+        public static int XDW_GetDocumentSignatureNumber(XDW_DOCUMENT_HANDLE documentHandle)
+        {
+            int result = XDW_E_UNEXPECTED;
+            try
+            {
+                IntPtr wHandle = IntPtr.Zero;
+                if (documentHandle != null)
+                {
+                    wHandle = documentHandle.Handle;
+                }
+                result = XdwapiInternal.XDW_GetDocumentSignatureNumber(wHandle, IntPtr.Zero);
+            }
+            catch (Exception e)
+            {
+                result = ConvertExceptionToDocuWorksErrorCode(e);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 署名を検証し直す。
+        /// </summary>
+        /// <param name="documentHandle">対象となるドキュメント</param>
+        /// <param name="signature">署名の番号(1開始)</param>
+        /// <param name="moduleStatus">署名モジュールの状態</param>
+        /// <returns>正常に終了したら0</returns>
+        public static int XDW_UpdateSignatureStatus(
+                          XDW_DOCUMENT_HANDLE documentHandle,
+                          int signature,
+                      ref XDW_SIGNATURE_MODULE_STATUS moduleStatus)
+        {
+            int result = XDW_E_UNEXPECTED;
+            try
+            {
+                IntPtr wHandle = IntPtr.Zero;
+                if (documentHandle != null)
+                {
+                    wHandle = documentHandle.Handle;
+                }
+                var out_status = XdwapiInternal.create_XDW_SIGNATURE_MODULE_STATUS();
+                result = XdwapiInternal.XDW_UpdateSignatureStatus(wHandle, signature, ref out_status, IntPtr.Zero);
+                if (moduleStatus != null)
+                {
+                    moduleStatus.SignatureType = out_status.nSignatureType;
+                    moduleStatus.ErrorStatus = out_status.nErrorStatus;
+                }
+            }
+            catch (Exception e)
+            {
+                result = ConvertExceptionToDocuWorksErrorCode(e);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 署名の情報を取得する。
+        /// </summary>
+        /// <param name="documentHandle">対象となるドキュメント</param>
+        /// <param name="signature">署名の番号(1開始)</param>
+        /// <param name="signatureInfo">署名の共通情報</param>
+        /// <param name="data">署名の種類ごとの情報
+        /// (XDW_SIGNATURE_STAMP_INFO_V5 または XDW_SIGNATURE_PKI_INFO_V5)</param>
+        /// <param name="moduleStatus">署名モジュールの状態</param>
+        /// <returns>正常に終了したら0</returns>
+        public static int XDW_GetSignatureInformation(
+                          XDW_DOCUMENT_HANDLE documentHandle,
+                          int signature,
+                      ref XDW_SIGNATURE_INFO_V5 signatureInfo,
+                      ref object data,
+                      ref XDW_SIGNATURE_MODULE_STATUS moduleStatus)
+        {
+            int result = XDW_E_UNEXPECTED;
+            try
+            {
+                IntPtr wHandle = IntPtr.Zero;
+                if (documentHandle != null)
+                {
+                    wHandle = documentHandle.Handle;
+                }
+                var out_info = XdwapiInternal.create_XDW_SIGNATURE_INFO_V5();
+                var out_status = XdwapiInternal.create_XDW_SIGNATURE_MODULE_STATUS();
+                // The first call gives the signature type, which decides the detail structure
+                // that the second call fills.
+                result = XdwapiInternal.XDW_GetSignatureInformation(
+                                 wHandle, signature, ref out_info, IntPtr.Zero, ref out_status, IntPtr.Zero);
+                if (result == 0 && out_info.nSignatureType == XDW_SIGNATURE_STAMP)
+                {
+                    var out_stamp = XdwapiInternal.create_XDW_SIGNATURE_STAMP_INFO_V5();
+                    result = XdwapiInternal.XDW_GetSignatureInformation(
+                                     wHandle, signature, ref out_info, ref out_stamp, ref out_status, IntPtr.Zero);
+                    var stamp = new XDW_SIGNATURE_STAMP_INFO_V5();
+                    stamp.StampName = out_stamp.lpStampName;
+                    stamp.OwnerName = out_stamp.lpOwnerName;
+                    stamp.ValidDate = ConvertTimeToDateTime(out_stamp.nValidDate);
+                    stamp.Remarks = out_stamp.lpRemarks;
+                    stamp.DocVerificationStatus = out_stamp.nDocVerificationStatus;
+                    stamp.StampVerificationStatus = out_stamp.nStampVerificationStatus;
+                    data = stamp;
+                }
+                else if (result == 0 && out_info.nSignatureType == XDW_SIGNATURE_PKI)
+                {
+                    var out_pki = XdwapiInternal.create_XDW_SIGNATURE_PKI_INFO_V5();
+                    result = XdwapiInternal.XDW_GetSignatureInformation(
+                                     wHandle, signature, ref out_info, ref out_pki, ref out_status, IntPtr.Zero);
+                    var pki = new XDW_SIGNATURE_PKI_INFO_V5();
+                    pki.Module = out_pki.lpModule;
+                    pki.SubjectDN = out_pki.lpSubjectDN;
+                    pki.Subject = out_pki.lpSubject;
+                    pki.IssuerDN = out_pki.lpIssuerDN;
+                    pki.Issuer = out_pki.lpIssuer;
+                    pki.NotBefore = out_pki.lpNotBefore;
+                    pki.NotAfter = out_pki.lpNotAfter;
+                    pki.Serial = out_pki.lpSerial;
+                    pki.Remarks = out_pki.lpRemarks;
+                    pki.SigningTime = out_pki.lpSigningTime;
+                    pki.DocVerificationStatus = out_pki.nDocVerificationStatus;
+                    pki.CertVerificationType = out_pki.nCertVerificationType;
+                    pki.CertVerificationStatus = out_pki.nCertVerificationStatus;
+                    // The certificate bytes are allocated by the native side and freed here.
+                    if (out_pki.pSignerCert != IntPtr.Zero)
+                    {
+                        byte[] cert = new byte[out_pki.nSignerCertSize];
+                        Marshal.Copy(out_pki.pSignerCert, cert, 0, cert.Length);
+                        XdwapiInternal.GlobalFree(out_pki.pSignerCert);
+                        pki.SignerCert = new System.Security.Cryptography.X509Certificates.X509Certificate2(cert);
+                    }
+                    data = pki;
+                }
+
+                if (signatureInfo != null)
+                {
+                    signatureInfo.SignatureType = out_info.nSignatureType;
+                    signatureInfo.Page = out_info.nPage;
+                    signatureInfo.HorPos = out_info.nHorPos;
+                    signatureInfo.VerPos = out_info.nVerPos;
+                    signatureInfo.Width = out_info.nWidth;
+                    signatureInfo.Height = out_info.nHeight;
+                    signatureInfo.SignedTime = ConvertTimeToDateTime(out_info.nSignedTime);
+                }
+                if (moduleStatus != null)
+                {
+                    moduleStatus.SignatureType = out_status.nSignatureType;
+                    moduleStatus.ErrorStatus = out_status.nErrorStatus;
+                }
+            }
+            catch (Exception e)
+            {
+                result = ConvertExceptionToDocuWorksErrorCode(e);
+            }
+            return result;
+        }
+
+        // Native times are seconds since 1970-01-01 UTC; they are shown as local time.
+        private static DateTime ConvertTimeToDateTime(long time)
+        {
+            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(time).ToLocalTime();
+        }
     }
 }

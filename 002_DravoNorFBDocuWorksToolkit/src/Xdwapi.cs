@@ -1530,5 +1530,40 @@ namespace DravoNor.FB.DocuWorks.Toolkit
             // on failure.
             return retValue;
         }
+
+        /// <summary>
+        /// Converts an exception from the interop layer into an XDW_E_* code.
+        /// </summary>
+        /// <param name="ex">The exception.</param>
+        /// <returns>The matching XDW_E_* code.</returns>
+        internal static int ConvertExceptionToDocuWorksErrorCode(Exception ex)
+        {
+            // A missing native library or entry point means the host is not installed.
+            if (ex is DllNotFoundException || ex is EntryPointNotFoundException || ex is BadImageFormatException)
+            {
+                return XDW_E_NOT_INSTALLED;
+            }
+            if (ex is OutOfMemoryException || ex is InsufficientExecutionStackException)
+            {
+                return XDW_E_OUTOFMEMORY;
+            }
+            if (ex is FileNotFoundException)
+            {
+                return XDW_E_FILE_NOT_FOUND;
+            }
+            if (ex is UnauthorizedAccessException)
+            {
+                return XDW_E_ACCESSDENIED;
+            }
+            if (ex is ArgumentException || ex is InvalidCastException || ex is NullReferenceException || ex is MarshalDirectiveException)
+            {
+                return XDW_E_INVALIDARG;
+            }
+            if (ex is InvalidOperationException || ex is NotSupportedException)
+            {
+                return XDW_E_INVALID_OPERATION;
+            }
+            return XDW_E_UNEXPECTED;
+        }
     }
 }

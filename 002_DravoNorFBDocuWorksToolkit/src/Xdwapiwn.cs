@@ -1993,6 +1993,122 @@ namespace DravoNor.FB.DocuWorks.Toolkit {
                 set { this.linkRootFolderName = value; }
             }
         } 
+
+        /// <summary>
+        /// Class of XDW_CREATE_OPTION_EX2 structure
+        /// </summary>
+        public class XDW_CREATE_OPTION_EX2 {
+            Int32 fitImage;
+            Int32 compress;
+            Int32 zoom;
+            Int32 width;
+            Int32 height;
+            Int32 horPos;
+            Int32 verPos;
+            Int32 zoomDetail;
+            Int32 maxPapaerSize;
+
+            /// <summary>
+            /// Constructor
+            /// </summary>
+            public XDW_CREATE_OPTION_EX2() {
+                FitImage = 0;
+                Compress = 0;
+                Zoom = 0;
+                Width = 0;
+                Height = 0;
+                HorPos = 0;
+                VerPos = 0;
+                ZoomDetail = 0;
+                MaxPapaerSize = 0;
+            }
+
+            /// <summary>
+            /// Fit the image to the paper (XDW_CREATE_FIT*)
+            /// </summary>
+            public Int32 FitImage {
+                get { return this.fitImage; }
+                set { this.fitImage = value; }
+            }
+
+            /// <summary>
+            /// Compress type of the document (XDW_COMPRESS_*)
+            /// </summary>
+            public Int32 Compress {
+                get { return this.compress; }
+                set { this.compress = value; }
+            }
+
+            /// <summary>
+            /// Zoom rate (%)
+            /// </summary>
+            public Int32 Zoom {
+                get { return this.zoom; }
+                set { this.zoom = value; }
+            }
+
+            /// <summary>
+            /// Width of the paper (1/100 mm)
+            /// </summary>
+            public Int32 Width {
+                get { return this.width; }
+                set { this.width = value; }
+            }
+
+            /// <summary>
+            /// Height of the paper (1/100 mm)
+            /// </summary>
+            public Int32 Height {
+                get { return this.height; }
+                set { this.height = value; }
+            }
+
+            /// <summary>
+            /// Horizontal position of the image (XDW_CREATE_HCENTER etc.)
+            /// </summary>
+            public Int32 HorPos {
+                get { return this.horPos; }
+                set { this.horPos = value; }
+            }
+
+            /// <summary>
+            /// Vertical position of the image (XDW_CREATE_VCENTER etc.)
+            /// </summary>
+            public Int32 VerPos {
+                get { return this.verPos; }
+                set { this.verPos = value; }
+            }
+
+            /// <summary>
+            /// Zoom rate in detail (1/1000 %)
+            /// </summary>
+            public Int32 ZoomDetail {
+                get { return this.zoomDetail; }
+                set { this.zoomDetail = value; }
+            }
+
+            /// <summary>
+            /// Largest paper size (XDW_CREATE_*_SIZE)
+            /// </summary>
+            public Int32 MaxPapaerSize {
+                get { return this.maxPapaerSize; }
+                set { this.maxPapaerSize = value; }
+            }
+        }
+
+        /// <summary>
+        /// Structure of a point (XDW_POINT)
+        /// </summary>
+        public struct XDW_POINT {
+            /// <summary>
+            /// Horizontal coordinate
+            /// </summary>
+            public Int32 X;
+            /// <summary>
+            /// Vertical coordinate
+            /// </summary>
+            public Int32 Y;
+        }
     }
     
 }

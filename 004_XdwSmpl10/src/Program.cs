@@ -1,5 +1,5 @@
 using System;
-using FujiXerox.DocuWorks.Toolkit;
+using DravoNor.FB.DocuWorks.Toolkit;
 
 namespace XdwSmpl10
 {

@@ -1,6 +1,6 @@
 using System;
 
-using FujiXerox.DocuWorks.Toolkit;
+using DravoNor.FB.DocuWorks.Toolkit;
 
 namespace XdwSmpl12
 {

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using FujiXerox.DocuWorks.Toolkit;
+using DravoNor.FB.DocuWorks.Toolkit;
 
 namespace XdwSmpl5
 {

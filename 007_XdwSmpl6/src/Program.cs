@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 
-using FujiXerox.DocuWorks.Toolkit;
+using DravoNor.FB.DocuWorks.Toolkit;
 
 namespace XdwSmpl6 {
     class Program {

@@ -1,0 +1,1 @@
+int XDW_Finalize(void* r){return 0;}
