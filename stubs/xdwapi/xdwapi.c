@@ -483,8 +483,8 @@ int XDW_SucceedAttributeW(void *h, const W *file, int document, int succession, 
 }
 
 /* ---------- page images ---------- */
-/* Renders a page at dpi, rotation and colour applied (0 mono, 2 grey, else colour), into out (ImageMagick names the format). */
-static int render(Page *p, int dpi, int color, const char *extra, const char *out)
+/* Renders a page at dpi, rotation and colour applied (0 mono, 2 grey, else colour), into out in format fmt ("" for out's extension). */
+static int render(Page *p, int dpi, int color, const char *extra, const char *fmt, const char *out)
 {
     int w = (int)(p->w / 2540.0 * dpi + .5), h = (int)(p->h / 2540.0 * dpi + .5); char src[600]; char *tmp = NULL;
     if (w < 1) w = 1;
@@ -492,13 +492,14 @@ static int render(Page *p, int dpi, int color, const char *extra, const char *ou
     if (p->imglen) { tmp = tmpname(""); writefile(tmp, p->img, p->imglen); snprintf(src, sizeof src, "%s[0] -resize %dx%d!", q(tmp), w, h); }
     else snprintf(src, sizeof src, "-size %dx%d xc:white", w, h);
     const char *col = color == 0 ? "-monochrome" : color == 2 ? "-colorspace Gray" : "-colorspace sRGB -type TrueColor";
-    char *o = run("convert %s -rotate %d %s %s -density %d -units PixelsPerInch %s 2>&1", src, p->rot, col, extra, dpi, q(out));
+    char target[4200]; snprintf(target, sizeof target, "%s%s", fmt, out);
+    char *o = run("convert %s -rotate %d %s %s -density %d -units PixelsPerInch %s 2>&1", src, p->rot, col, extra, dpi, q(target));
     if (tmp) { unlink(tmp); free(tmp); }
     free(o); return o && exists(out) ? 0 : E_UNEXPECTED;
 }
 static int writepdf(Page *p, int dpi, int color, const char *out) /* a one-page PDF around a JPEG of the page */
 {
-    char *jpg = tmpname(".jpg"); int r = render(p, dpi, color == 0 ? 2 : color, "", jpg);
+    char *jpg = tmpname(".jpg"); int r = render(p, dpi, color == 0 ? 2 : color, "", "", jpg);
     size_t n = 0; char *data = r ? NULL : readfile(jpg, &n); unlink(jpg); free(jpg);
     if (!data) return E_UNEXPECTED;
     int w = 0, h = 0, gray = color == 0 || color == 2;
@@ -528,20 +529,18 @@ int XDW_ConvertPageToImageFileW(void *h, int page, const W *out, IMAGE_OPTION_EX
 {
     H(h); PAGE(page);
     int dpi = opt && opt->nDpi > 0 ? opt->nDpi : 100, color = opt ? opt->nColor : 1, type = opt ? opt->nImageType : 0, r;
-    char *o = pathw(out), *target = NULL, extra[64] = "";
+    char *o = pathw(out), extra[64] = "";
     if (type == 3) r = writepdf(pg, dpi, color, o);
     else {
         if (type == 1 && opt->pDetailOption) { int c = ((IMAGE_OPTION_TIFF *)opt->pDetailOption)->nCompress; snprintf(extra, sizeof extra, "-compress %s", c == 0 ? "None" : c == 1 || c == 2 ? "Group4" : c == 3 ? "JPEG" : "LZW"); }
         if (type == 2 && opt->pDetailOption) { int c = *(int *)opt->pDetailOption; snprintf(extra, sizeof extra, "-quality %d", c == 0 ? 85 : c == 1 ? 95 : 50); }
-        asprintf(&target, "%s:%s", type == 1 ? "TIFF" : type == 2 ? "JPEG" : "BMP3", o);
-        r = render(pg, dpi, color, extra, target);
-        if (r == E_UNEXPECTED && exists(o)) r = 0;
+        r = render(pg, dpi, color, extra, type == 1 ? "TIFF:" : type == 2 ? "JPEG:" : "BMP3:", o);
     }
-    free(target); free(o); return r;
+    free(o); return r;
 }
 static int dib(Page *pg, int dpi, int color, void **img) /* a DIB (BITMAPINFOHEADER and bits) in memory from malloc */
 {
-    char *f = tmpname(".bmp"), *t; size_t n; int r = render(pg, dpi, color, "", f);
+    char *f = tmpname(".bmp"), *t; size_t n; int r = render(pg, dpi, color, "", "BMP3:", f);
     t = r ? NULL : readfile(f, &n); unlink(f); free(f);
     if (!t || n < 54) { free(t); return E_UNEXPECTED; }
     uint32_t *sizeimage = (uint32_t *)(t + 14 + 20), off = *(uint32_t *)(t + 10);
@@ -558,7 +557,7 @@ int XDW_GetThumbnailImageHandle(void *h, int page, void **img, void *r) { H(h); 
 int XDW_GetPageImageW(void *h, int page, const W *out, void *r)
 {
     H(h); PAGE(page); if (!pg->imglen) return E_INVALID_OPERATION;
-    char *o = pathw(out); int ret = render(pg, 200, 1, "", o); free(o); return ret;
+    char *o = pathw(out); int ret = render(pg, 200, 1, "", "", o); free(o); return ret;
 }
 int XDW_GetCompressedPageImageW(void *h, int page, const W *out, void *r)
 {
@@ -569,7 +568,7 @@ typedef struct { int nDpi, nNoiseReduction, nPriority; } OCRIMAGE_OPTION;
 int XDW_GetOcrImageW(void *h, int page, const W *out, OCRIMAGE_OPTION *opt, void *r)
 {
     H(h); PAGE(page);
-    char *o = pathw(out); int ret = render(pg, opt && opt->nDpi > 0 ? opt->nDpi : 300, 2, opt && opt->nNoiseReduction ? "-despeckle" : "", o);
+    char *o = pathw(out); int ret = render(pg, opt && opt->nDpi > 0 ? opt->nDpi : 300, 2, opt && opt->nNoiseReduction ? "-despeckle" : "", "", o);
     free(o); return ret;
 }
 
@@ -577,7 +576,7 @@ int XDW_GetOcrImageW(void *h, int page, const W *out, OCRIMAGE_OPTION *opt, void
 int XDW_RotatePageAuto(void *h, int page, void *r)
 {
     H(h); PAGE(page);
-    char *f = tmpname(".png"); int deg = -1, ret = render(pg, 300, 2, "", f);
+    char *f = tmpname(".png"); int deg = -1, ret = render(pg, 300, 2, "", "", f);
     char *o = ret ? NULL : run("tesseract %s - --psm 0 2>/dev/null", q(f)); unlink(f); free(f);
     char *k = o ? strstr(o, "Rotate: ") : NULL;
     if (k) deg = atoi(k + 8);
@@ -589,7 +588,7 @@ int XDW_RotatePageAuto(void *h, int page, void *r)
 int XDW_ApplyOcr(void *h, int page, int engine, void *opt, void *r)
 {
     H(h); PAGE(page);
-    char *f = tmpname(".png"); int ret = render(pg, 300, 2, "", f);
+    char *f = tmpname(".png"); int ret = render(pg, 300, 2, "", "", f);
     char *o = ret ? NULL : run("tesseract %s - -l eng 2>/dev/null", q(f)); unlink(f); free(f);
     if (!o) return ret ? ret : E_UNEXPECTED;
     size_t n = strlen(o); while (n && (o[n - 1] == '\n' || o[n - 1] == '\f' || o[n - 1] == ' ')) o[--n] = 0;
