@@ -357,17 +357,18 @@ int XDW_GetLinkRootFolderInformationW(int order, LINKROOTFOLDER_INFO *info, void
 }
 
 /* ---------- making pages from files ---------- */
-static void setimg(Page *p, const char *type, const char *file) /* page from an image file, size where it says, else A4 */
+static void setimg(Page *p, const char *type, const char *file, double dpi) /* page from an image file, size where it says, else at dpi, else A4 */
 {
     double w = 0, h = 0, x = 0, y = 0; char u[64] = "", m[64] = "";
     char *o = run("identify -format '%%w %%h %%x %%y %%U %%m' %s[0] 2>/dev/null", q(file));
     if (o) sscanf(o, "%lf %lf %lf %lf %63s %63s", &w, &h, &x, &y, u, m);
     double per = !strcmp(u, "PixelsPerInch") ? 2540 : !strcmp(u, "PixelsPerCentimeter") ? 1000 : 0;
+    if (!per && dpi > 0) { per = 2540; x = y = dpi; }
     p->w = per && x > 0 ? (int)(w / x * per + .5) : A4W; p->h = per && y > 0 ? (int)(h / y * per + .5) : A4H;
     for (char *c = m; *c; c++) *c = *c >= 'A' && *c <= 'Z' ? *c + 32 : *c;
     p->imgtype = strdup(type ? type : m); p->img = readfile(file, &p->imglen); free(o);
 }
-static int isimage(const char *file) { char *o = run("identify %s[0] >/dev/null 2>&1 && echo ok", q(file)); free(o); return o != NULL; }
+static int isimage(const char *file) { char *o = run("identify %s[0] >/dev/null 2>&1 && echo ok", q(file)); int r = o != NULL; free(o); return r; }
 static int ispdf(const char *file) { size_t n; char *t = readfile(file, &n); int r = t && n > 4 && !memcmp(t, "%PDF", 4); free(t); return r; }
 static int pdfpages(Doc *d, const char *file) /* one page per PDF page, through pdftoppm at 150 dpi */
 {
@@ -377,26 +378,15 @@ static int pdfpages(Doc *d, const char *file) /* one page per PDF page, through 
     for (int i = 1; i < 10000; i++) {
         char f[512] = ""; for (int digits = 1; digits <= 6 && !exists(f); digits++) snprintf(f, sizeof f, "%s-%0*d.png", base, digits, i);
         if (!exists(f)) break;
-        Page *p = PUSH(d->pages, d->npage); setimg(p, "png", f); unlink(f);
+        setimg(PUSH(d->pages, d->npage), "png", f, 150); unlink(f);
     }
     free(base);
     return d->npage ? 0 : E_BAD_FORMAT;
 }
-static void fix_pdf_sizes(Doc *d, int from) /* a 150 dpi raster gives the page size */
-{
-    for (int i = from; i < d->npage; i++) {
-        Page *p = &d->pages[i]; char *f = tmpname(".png"); writefile(f, p->img, p->imglen);
-        double w = 0, h = 0; char *o = run("identify -format '%%w %%h' %s", q(f));
-        if (o) sscanf(o, "%lf %lf", &w, &h);
-        if (w > 0) { p->w = (int)(w / 150 * 2540 + .5); p->h = (int)(h / 150 * 2540 + .5); }
-        free(o); unlink(f); free(f);
-    }
-}
-static int frompdf(Doc *d, const char *file) { int r = pdfpages(d, file); if (!r) fix_pdf_sizes(d, 0); return r; }
 static int fromimage(Doc *d, const char *file)
 {
     if (!isimage(file)) return E_BAD_FORMAT;
-    setimg(PUSH(d->pages, d->npage), NULL, file); return 0;
+    setimg(PUSH(d->pages, d->npage), NULL, file, 0); return 0;
 }
 
 int XDW_CreateXdwFromImageFileW(const W *in, const W *out, void *opt)
@@ -422,7 +412,7 @@ int XDW_CreateXdwFromImagePdfFile(const char *in, const char *out, void *r)
     if (!exists(i)) ret = E_FILE_NOT_FOUND;
     else if (exists(o)) ret = E_FILE_EXISTS;
     else if (!ispdf(i)) ret = E_BAD_FORMAT;
-    else if (!(ret = frompdf(&d, i))) ret = store(&d, o);
+    else if (!(ret = pdfpages(&d, i))) ret = store(&d, o);
     freedoc(&d); free(i); free(o); return ret;
 }
 
@@ -435,7 +425,7 @@ int XDW_BeginCreationFromAppFileW(const W *in, const W *out, int withorg, void *
     Creation *c = calloc(1, sizeof *c); c->in = pathw(in); c->out = pathw(out); c->withorg = withorg; c->d.custom = -1;
     int r = !exists(c->in) ? E_FILE_NOT_FOUND : exists(c->out) ? E_FILE_EXISTS : 0;
     const char *dot = strrchr(c->in, '.');
-    if (!r && ispdf(c->in)) r = frompdf(&c->d, c->in);
+    if (!r && ispdf(c->in)) r = pdfpages(&c->d, c->in);
     else if (!r && dot && !strcasecmp(dot, ".txt")) { Page *p = PUSH(c->d.pages, c->d.npage); p->w = A4W; p->h = A4H; p->imgtype = strdup(""); p->img = strdup(""); p->text = readfile(c->in, NULL); }
     else if (!r) r = fromimage(&c->d, c->in);
     if (r) { freedoc(&c->d); free(c->in); free(c->out); free(c); return r; }
@@ -716,12 +706,18 @@ typedef struct { W name[256], owner[256]; int64_t nValidDate; W remarks[256]; in
 typedef struct { W module[256], subjectDN[256], subject[256], issuerDN[256], issuer[256], notBefore[64], notAfter[64], serial[128];
                  void *cert; int certSize; W remarks[256], signingTime[64]; int nDoc, nType, nCert; } PKI_INFO;
 typedef struct { int type, page, x, y, w, h; long long signed_at; char digest[17], *f[3]; long long valid; } Sig;
+static const char *field(const char *line, int n) /* what follows the nth space */
+{
+    for (int i = 0; i < n && line; i++) { line = strchr(line, ' '); if (line) line++; }
+    return line;
+}
 static int getsig(Doc *d, int n, Sig *s)
 {
+    memset(s, 0, sizeof *s);
     if (d->binder || n < 1 || n > d->nsig) return E_INVALIDARG;
-    char h[3][8192] = { "", "", "" }; memset(s, 0, sizeof *s);
+    char h[3][8192] = { "", "", "" };
     int k = sscanf(d->sigs[n - 1], "sign %d %d %d %d %d %d %lld %16s", &s->type, &s->page, &s->x, &s->y, &s->w, &s->h, &s->signed_at, s->digest);
-    const char *rest = d->sigs[n - 1]; for (int i = 0; i < 9 && rest; i++) { rest = strchr(rest, ' '); if (rest) rest++; }
+    const char *rest = field(d->sigs[n - 1], 9);
     if (k < 8 || !rest) return E_BAD_FORMAT;
     if (s->type == 100) sscanf(rest, "%lld %8191s %8191s %8191s", &s->valid, h[0], h[1], h[2]);
     else sscanf(rest, "%8191s %8191s %8191s", h[0], h[1], h[2]);
@@ -769,8 +765,7 @@ static int verify(Doc *d, int n, Sig *s, Cert *c, MODULE_STATUS *ms, int *doc, i
         if (ms) ms->nErrorStatus = expired ? 3 : 0;
         return expired ? E_SIGNATURE_MODULE : 0;
     }
-    const char *rest = d->sigs[n - 1]; for (int i = 0; i < 11 && rest; i++) { rest = strchr(rest, ' '); if (rest) rest++; }
-    size_t len; char *der = (char *)unhex(rest, &len); r = readcert(der, len, c); free(der);
+    size_t len; char *der = (char *)unhex(field(d->sigs[n - 1], 11), &len); r = readcert(der, len, c); free(der);
     if (r) { if (ms) ms->nErrorStatus = 21; return E_SIGNATURE_MODULE; }
     int out = now < c->from || now > c->to, outsigned = s->signed_at < c->from || s->signed_at > c->to;
     *cert = out ? 4 : outsigned ? 5 : 1; *doc = out || outsigned ? 3 : mod ? 2 : 1;
@@ -781,14 +776,13 @@ int XDW_GetDocumentSignatureNumber(void *h, void *r) { H(h); return hd->d.binder
 int XDW_UpdateSignatureStatus(void *h, int n, MODULE_STATUS *ms, void *r)
 {
     H(h); Sig s; Cert c; int doc, cert; int ret = verify(&hd->d, n, &s, &c, ms, &doc, &cert);
-    if (ret != E_INVALIDARG && ret != E_BAD_FORMAT) freesig(&s);
-    return ret;
+    freesig(&s); return ret;
 }
 int XDW_GetSignatureInformation(void *h, int n, SIGNATURE_INFO *info, void *module, MODULE_STATUS *ms, void *r)
 {
     H(h); Sig s; Cert c; int doc = 0, cert = 0; MODULE_STATUS m = { 0 };
     int ret = verify(&hd->d, n, &s, &c, &m, &doc, &cert);
-    if (ret == E_INVALIDARG || ret == E_BAD_FORMAT) return ret;
+    if (ret == E_INVALIDARG || ret == E_BAD_FORMAT) { freesig(&s); return ret; }
     if (ms) *ms = m;
     if (info) { info->nSignatureType = s.type; info->nPage = s.page; info->nHorPos = s.x; info->nVerPos = s.y; info->nWidth = s.w; info->nHeight = s.h; info->nSignedTime = s.signed_at; }
     if (module && s.type == 100) {
@@ -799,8 +793,7 @@ int XDW_GetSignatureInformation(void *h, int n, SIGNATURE_INFO *info, void *modu
         u16(p->module, 256, s.f[0]); u16(p->remarks, 256, s.f[1]); u16(p->signingTime, 64, t);
         u16(p->subjectDN, 256, c.subjectDN); u16(p->subject, 256, c.subject); u16(p->issuerDN, 256, c.issuerDN); u16(p->issuer, 256, c.issuer);
         u16(p->notBefore, 64, c.notBefore); u16(p->notAfter, 64, c.notAfter); u16(p->serial, 128, c.serial);
-        size_t len; const char *rest = hd->d.sigs[n - 1]; for (int i = 0; i < 11 && rest; i++) { rest = strchr(rest, ' '); if (rest) rest++; }
-        p->cert = unhex(rest, &len); p->certSize = (int)len; p->nDoc = doc; p->nType = 0; p->nCert = cert;
+        size_t len; p->cert = unhex(field(hd->d.sigs[n - 1], 11), &len); p->certSize = (int)len; p->nDoc = doc; p->nType = 0; p->nCert = cert;
     }
     freesig(&s);
     return 0;
