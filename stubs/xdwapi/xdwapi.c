@@ -705,7 +705,7 @@ typedef struct { int nSignatureType, nPage, nHorPos, nVerPos, nWidth, nHeight; i
 typedef struct { W name[256], owner[256]; int64_t nValidDate; W remarks[256]; int nDoc, nStamp; } STAMP_INFO;
 typedef struct { W module[256], subjectDN[256], subject[256], issuerDN[256], issuer[256], notBefore[64], notAfter[64], serial[128];
                  void *cert; int certSize; W remarks[256], signingTime[64]; int nDoc, nType, nCert; } PKI_INFO;
-typedef struct { int type, page, x, y, w, h; long long signed_at; char digest[17], *f[3]; long long valid; } Sig;
+typedef struct { int type, page, x, y, w, h; long long signed_at; char digest[17], *f[3], *der; size_t derlen; long long valid; } Sig;
 static const char *field(const char *line, int n) /* what follows the nth space */
 {
     for (int i = 0; i < n && line; i++) { line = strchr(line, ' '); if (line) line++; }
@@ -720,7 +720,7 @@ static int getsig(Doc *d, int n, Sig *s)
     const char *rest = field(d->sigs[n - 1], 9);
     if (k < 8 || !rest) return E_BAD_FORMAT;
     if (s->type == 100) sscanf(rest, "%lld %8191s %8191s %8191s", &s->valid, h[0], h[1], h[2]);
-    else sscanf(rest, "%8191s %8191s %8191s", h[0], h[1], h[2]);
+    else { sscanf(rest, "%8191s %8191s", h[0], h[1]); s->der = (char *)unhex(field(rest, 2), &s->derlen); }
     for (int i = 0; i < 3; i++) s->f[i] = (char *)unhex(h[i], NULL);
     return 0;
 }
@@ -752,7 +752,7 @@ static int readcert(const char *der, size_t n, Cert *c) /* the certificate's fie
     for (int i = 0; i < 2; i++) { const char *p = strstr(dn[i], "CN="); snprintf(cn[i], 256, "%s", p ? p + 3 : dn[i]); char *e = strchr(cn[i], ','); if (e) *e = 0; }
     return 0;
 }
-static void freesig(Sig *s) { for (int i = 0; i < 3; i++) free(s->f[i]); }
+static void freesig(Sig *s) { for (int i = 0; i < 3; i++) free(s->f[i]); free(s->der); }
 /* Verifies signature n: the module status, and for the caller the document and certificate results. */
 static int verify(Doc *d, int n, Sig *s, Cert *c, MODULE_STATUS *ms, int *doc, int *cert)
 {
@@ -765,7 +765,7 @@ static int verify(Doc *d, int n, Sig *s, Cert *c, MODULE_STATUS *ms, int *doc, i
         if (ms) ms->nErrorStatus = expired ? 3 : 0;
         return expired ? E_SIGNATURE_MODULE : 0;
     }
-    size_t len; char *der = (char *)unhex(field(d->sigs[n - 1], 11), &len); r = readcert(der, len, c); free(der);
+    r = readcert(s->der, s->derlen, c);
     if (r) { if (ms) ms->nErrorStatus = 21; return E_SIGNATURE_MODULE; }
     int out = now < c->from || now > c->to, outsigned = s->signed_at < c->from || s->signed_at > c->to;
     *cert = out ? 4 : outsigned ? 5 : 1; *doc = out || outsigned ? 3 : mod ? 2 : 1;
@@ -793,7 +793,7 @@ int XDW_GetSignatureInformation(void *h, int n, SIGNATURE_INFO *info, void *modu
         u16(p->module, 256, s.f[0]); u16(p->remarks, 256, s.f[1]); u16(p->signingTime, 64, t);
         u16(p->subjectDN, 256, c.subjectDN); u16(p->subject, 256, c.subject); u16(p->issuerDN, 256, c.issuerDN); u16(p->issuer, 256, c.issuer);
         u16(p->notBefore, 64, c.notBefore); u16(p->notAfter, 64, c.notAfter); u16(p->serial, 128, c.serial);
-        size_t len; p->cert = unhex(field(hd->d.sigs[n - 1], 11), &len); p->certSize = (int)len; p->nDoc = doc; p->nType = 0; p->nCert = cert;
+        p->cert = s.der; p->certSize = (int)s.derlen; s.der = NULL; p->nDoc = doc; p->nType = 0; p->nCert = cert;
     }
     freesig(&s);
     return 0;
