@@ -1,4 +1,4 @@
-// Stand-in for the DocuWorks viewer (dwviewer.exe), a Windows program that can't be had here. It does
+// Stand-in for the host's viewer (dwviewer.exe), a Windows program that can't be had here. It does
 // the one job that DtoP asks of it: `dwviewer.exe <input> /spt <printer> <printer> <output.pdf>` opens
 // the document or binder through the toolkit and prints it to a PDF, one page per page. With no
 // arguments it exits.

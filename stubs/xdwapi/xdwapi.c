@@ -1,5 +1,5 @@
 /*
- * Stand-in for xdwapi.dll, the DocuWorks host's native library, a Windows program that can't be had
+ * Stand-in for xdwapi.dll, the host's native library, a Windows program that can't be had
  * here. Built into libxdwapi.so; it exports the entry points that XdwapiInternal declares, with the
  * same names, argument order and structure layouts, plus GlobalFree for the memory it hands out.
  * Images go through Debian's ImageMagick (convert, identify) and pdftoppm, auto-rotation and OCR
