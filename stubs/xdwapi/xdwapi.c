@@ -111,6 +111,18 @@ static int u16(W *d, int cap, const char *s)
     if (d && cap > 0) d[n < cap ? n : cap - 1] = 0;
     return n;
 }
+static int give8(char *buf, int size, const char *s) /* the two-call string read: the size, then the string */
+{
+    int n = strlen(s) + 1; if (!buf) return n;
+    if (size < n) return E_INSUFFICIENT_BUFFER;
+    memcpy(buf, s, n); return n;
+}
+static int give16(W *buf, int size, const char *s)
+{
+    int n = u16(NULL, 0, s) + 1; if (!buf) return n;
+    if (size < n) return E_INSUFFICIENT_BUFFER;
+    u16(buf, size, s); return n;
+}
 static char *path8(const char *s)
 {
     char *p = strdup(s ? s : "");
@@ -119,12 +131,16 @@ static char *path8(const char *s)
 }
 static char *pathw(const W *w) { char *s = u8(w); char *p = path8(s); free(s); return p; }
 static int exists(const char *p) { struct stat st; return stat(p, &st) == 0; }
+static Buf readall(FILE *f)
+{
+    Buf b = { 0 }; char t[65536]; size_t n; bput(&b, "", 0);
+    while ((n = fread(t, 1, sizeof t, f)) > 0) bput(&b, t, n);
+    return b;
+}
 static char *readfile(const char *p, size_t *len)
 {
     FILE *f = fopen(p, "rb"); if (!f) return NULL;
-    Buf b = { 0 }; char t[65536]; size_t n; bput(&b, "", 0);
-    while ((n = fread(t, 1, sizeof t, f)) > 0) bput(&b, t, n);
-    fclose(f); if (len) *len = b.n; return b.p;
+    Buf b = readall(f); fclose(f); if (len) *len = b.n; return b.p;
 }
 static int writefile(const char *p, const void *d, size_t n)
 {
@@ -142,8 +158,7 @@ static char *run(const char *fmt, ...) /* runs a shell command; its output, or N
 {
     char cmd[16384]; va_list a; va_start(a, fmt); vsnprintf(cmd, sizeof cmd, fmt, a); va_end(a);
     FILE *f = popen(cmd, "r"); if (!f) return NULL;
-    Buf b = { 0 }; char t[4096]; size_t n; bput(&b, "", 0);
-    while ((n = fread(t, 1, sizeof t, f)) > 0) bput(&b, t, n);
+    Buf b = readall(f);
     if (pclose(f) != 0) { free(b.p); return NULL; }
     return b.p;
 }
@@ -342,10 +357,7 @@ int XDW_GetInformationW(int index, W *buf, int size, void *r)
 {
     char key[32]; sprintf(key, "info %d", index);
     char *v = setting(key, 1); if (!v) return E_INFO_NOT_FOUND;
-    int n = u16(NULL, 0, v) + 1;
-    if (buf && size < n) { free(v); return E_INSUFFICIENT_BUFFER; }
-    if (buf) u16(buf, size, v);
-    free(v); return n;
+    int n = give16(buf, size, v); free(v); return n;
 }
 int XDW_GetLinkRootFolderNumberW(void *r) { int n = 0; char *v; while ((v = setting("linkroot", n + 1))) { free(v); n++; } return n; }
 typedef struct { W szPath[256], szLinkRootFolderName[256]; } LINKROOTFOLDER_INFO;
@@ -419,6 +431,7 @@ int XDW_CreateXdwFromImagePdfFile(const char *in, const char *out, void *r)
 /* ---------- documents from application files ---------- */
 typedef struct { int bNoUseSpecifiedApp; } BEGIN_CREATE_OPTION;
 typedef struct { int phase, nTotalPage, nPage; } CREATE_STATUS;
+static void endcreation(Creation *c) { freedoc(&c->d); free(c->in); free(c->out); free(c); }
 int XDW_BeginCreationFromAppFileW(const W *in, const W *out, int withorg, void **h, BEGIN_CREATE_OPTION *opt)
 {
     if (!h) return E_INVALIDARG;
@@ -428,7 +441,7 @@ int XDW_BeginCreationFromAppFileW(const W *in, const W *out, int withorg, void *
     if (!r && ispdf(c->in)) r = pdfpages(&c->d, c->in);
     else if (!r && dot && !strcasecmp(dot, ".txt")) { Page *p = PUSH(c->d.pages, c->d.npage); p->w = A4W; p->h = A4H; p->imgtype = strdup(""); p->img = strdup(""); p->text = readfile(c->in, NULL); }
     else if (!r) r = fromimage(&c->d, c->in);
-    if (r) { freedoc(&c->d); free(c->in); free(c->out); free(c); return r; }
+    if (r) { endcreation(c); return r; }
     c->pages = c->d.npage; *h = c; return 0;
 }
 int XDW_GetStatusCreationFromAppFile(void *h, CREATE_STATUS *s)
@@ -437,7 +450,6 @@ int XDW_GetStatusCreationFromAppFile(void *h, CREATE_STATUS *s)
     if (s) { s->phase = 8; s->nTotalPage = c->pages; s->nPage = c->pages; }
     return 0;
 }
-static void endcreation(Creation *c) { freedoc(&c->d); free(c->in); free(c->out); free(c); }
 int XDW_CancelCreationFromAppFile(void *h, void *r) { if (!h) return E_INVALIDARG; endcreation(h); return 0; }
 int XDW_EndCreationFromAppFile(void *h, void *r)
 {
@@ -563,11 +575,16 @@ int XDW_GetOcrImageW(void *h, int page, const W *out, OCRIMAGE_OPTION *opt, void
 }
 
 /* ---------- auto-rotation and OCR (tesseract) ---------- */
+static char *tesseract(Page *pg, const char *args, int *ret) /* tesseract's output on the page at 300 dpi grey */
+{
+    char *f = tmpname(".png"); *ret = render(pg, 300, 2, "", "", f);
+    char *o = *ret ? NULL : run("tesseract %s - %s 2>/dev/null", q(f), args); unlink(f); free(f);
+    return o;
+}
 int XDW_RotatePageAuto(void *h, int page, void *r)
 {
     H(h); PAGE(page);
-    char *f = tmpname(".png"); int deg = -1, ret = render(pg, 300, 2, "", "", f);
-    char *o = ret ? NULL : run("tesseract %s - --psm 0 2>/dev/null", q(f)); unlink(f); free(f);
+    int deg = -1, ret; char *o = tesseract(pg, "--psm 0", &ret);
     char *k = o ? strstr(o, "Rotate: ") : NULL;
     if (k) deg = atoi(k + 8);
     free(o);
@@ -578,8 +595,7 @@ int XDW_RotatePageAuto(void *h, int page, void *r)
 int XDW_ApplyOcr(void *h, int page, int engine, void *opt, void *r)
 {
     H(h); PAGE(page);
-    char *f = tmpname(".png"); int ret = render(pg, 300, 2, "", "", f);
-    char *o = ret ? NULL : run("tesseract %s - -l eng 2>/dev/null", q(f)); unlink(f); free(f);
+    int ret; char *o = tesseract(pg, "-l eng", &ret);
     if (!o) return ret ? ret : E_UNEXPECTED;
     size_t n = strlen(o); while (n && (o[n - 1] == '\n' || o[n - 1] == '\f' || o[n - 1] == ' ')) o[--n] = 0;
     free(pg->text); pg->text = o; return 0;
@@ -601,18 +617,6 @@ static int savetext(const char *path, const char *t, int wide)
 int XDW_GetPageText(void *h, int page, const char *out, void *r) { H(h); PAGE(page); char *o = path8(out); int ret = savetext(o, pg->text ? pg->text : "", 0); free(o); return ret; }
 int XDW_GetFullText(void *h, const char *out, void *r) { H(h); char *o = path8(out), *t = fulltext(&hd->d); int ret = savetext(o, t, 0); free(t); free(o); return ret; }
 int XDW_GetFullTextW(void *h, const W *out, void *r) { H(h); char *o = pathw(out), *t = fulltext(&hd->d); int ret = savetext(o, t, 1); free(t); free(o); return ret; }
-static int give8(char *buf, int size, const char *s) /* the two-call string read: the size, then the string */
-{
-    int n = strlen(s) + 1; if (!buf) return n;
-    if (size < n) return E_INSUFFICIENT_BUFFER;
-    memcpy(buf, s, n); return n;
-}
-static int give16(W *buf, int size, const char *s)
-{
-    int n = u16(NULL, 0, s) + 1; if (!buf) return n;
-    if (size < n) return E_INSUFFICIENT_BUFFER;
-    u16(buf, size, s); return n;
-}
 int XDW_GetPageTextToMemory(void *h, int page, char *buf, int size, void *r) { H(h); PAGE(page); return give8(buf, size, pg->text ? pg->text : ""); }
 int XDW_GetPageTextToMemoryW(void *h, int page, W *buf, int size, void *r) { H(h); PAGE(page); return give16(buf, size, pg->text ? pg->text : ""); }
 
