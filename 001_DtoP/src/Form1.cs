@@ -147,17 +147,16 @@ namespace DtoP
             // returns null for a root path, and "" then makes the result a relative path.
             string pdfPath = Path.Combine(Path.GetDirectoryName(xdwPath) ?? "", Path.GetFileNameWithoutExtension(xdwPath) + ".pdf");
             
-            // 古い PDF がロックされたままになる競合を防ぐ
-            if (File.Exists(pdfPath))
-            {
-                // A failed delete is ignored. The stale file can then survive, in which case
-                // WaitForFileCompletion finds it at once and the old PDF may be reported as the
-                // result.
-                try { File.Delete(pdfPath); } catch { }
-            }
-
             try
             {
+                // 古い PDF がロックされたままになる競合を防ぐ
+                // A failed delete throws and is reported below, so a stale file is never taken as
+                // the result.
+                if (File.Exists(pdfPath))
+                {
+                    File.Delete(pdfPath);
+                }
+
                 // The print and the file wait both block for up to 60 s each, so they run on a
                 // worker thread to keep the UI responsive.
                 bool success = await Task.Run(() =>
@@ -206,15 +205,16 @@ namespace DtoP
 
             string pdfPath = Path.Combine(Path.GetDirectoryName(binderPath) ?? "", Path.GetFileNameWithoutExtension(binderPath) + ".pdf");
 
-            // 古い PDF がロックされたままになる競合を防ぐ
-            if (File.Exists(pdfPath))
-            {
-                try { File.Delete(pdfPath); } catch { }
-            }
             List<BookmarkInfo> bookmarks = new List<BookmarkInfo>();
 
             try
             {
+                // 古い PDF がロックされたままになる競合を防ぐ
+                if (File.Exists(pdfPath))
+                {
+                    File.Delete(pdfPath);
+                }
+
                 // Step 1 & 2: バックグラウンドで目次取得 & PDF出力
                 bool success = await Task.Run(() =>
                 {

@@ -41,7 +41,7 @@ namespace XdwSmpl12
 		        }
 		        else
 		        {
-			        print_error(ret);
+			        print_error(num);
 		        }
         		
 		        // The handle is closed only on the path where the open succeeded. Returning early
