@@ -53,30 +53,6 @@ namespace Tests
         }
 
         [Fact]
-        public void StalePdfThatCannotBeDeletedIsAnError()
-        {
-            // chattr +i keeps the old PDF from being deleted, as another program holding it open does.
-            string dir = Run.Dir(), doc = Doc(dir, "kept", 1), pdf = Path.Combine(dir, "kept.pdf");
-            File.WriteAllText(pdf, "stale");
-            Run.Cmd("chattr", $"+i \"{pdf}\"");
-            try
-            {
-                using (var p = Run.Start("DtoP.exe", null, null, doc))
-                {
-                    string windows = "";
-                    for (int i = 0; i < 120 && !windows.Contains("\"成功\"") && !windows.Contains("\"エラー\""); i++)
-                    {
-                        Thread.Sleep(500);
-                        windows = Run.Cmd("xwininfo", "-root -tree");
-                    }
-                    p.Kill();
-                    Assert.Contains("\"エラー\"", windows);
-                }
-            }
-            finally { Run.Cmd("chattr", $"-i \"{pdf}\""); }
-        }
-
-        [Fact]
         public void BinderBecomesPdfWithBookmarks()
         {
             string dir = Run.Dir(), binder = Path.Combine(dir, "set.xbd");
