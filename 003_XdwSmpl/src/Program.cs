@@ -67,13 +67,11 @@ namespace XdwSmpl
         {
             TextWriter error = Console.Error;
             switch (code) {
-                // Negative toolkit results are HRESULT-style codes; unchecked casts let the 0x8...
-                // values match as negative ints.
-                case unchecked((int)0x80040001): error.WriteLine("DocuWorks not installed."); break;
-                case unchecked((int)0x80070002): error.WriteLine("File not found."); break;
-                case unchecked((int)0x80070050): error.WriteLine("File exists."); break;
-                case unchecked((int)0x80040003): case unchecked((int)0x80070005): case unchecked((int)0x8007007B): case unchecked((int)0x800E0005): error.WriteLine("File not opened."); break;
-                case unchecked((int)0x8007000B): error.WriteLine("File bad format."); break;
+                case Xdwapi.XDW_E_NOT_INSTALLED: error.WriteLine("DocuWorks not installed."); break;
+                case Xdwapi.XDW_E_FILE_NOT_FOUND: error.WriteLine("File not found."); break;
+                case Xdwapi.XDW_E_FILE_EXISTS: error.WriteLine("File exists."); break;
+                case Xdwapi.XDW_E_INVALID_ACCESS: case Xdwapi.XDW_E_ACCESSDENIED: case Xdwapi.XDW_E_INVALID_NAME: case Xdwapi.XDW_E_BAD_NETPATH: error.WriteLine("File not opened."); break;
+                case Xdwapi.XDW_E_BAD_FORMAT: error.WriteLine("File bad format."); break;
                 default: error.WriteLine("Error."); break;
             }
         }

@@ -5,19 +5,6 @@ namespace XdwSmpl10
 {
     class Program
     {
-        // エラーコード
-        const int XDW_E_NOT_INSTALLED = unchecked((int)0x80040001);
-        /// <summary>
-        /// unchecked is needed because these HRESULT-style values exceed int.MaxValue, so the cast
-        /// makes them negative, matching the negative returns tested below.
-        /// </summary>
-        const int XDW_E_INVALID_ACCESS = unchecked((int)0x80040003);
-        const int XDW_E_FILE_NOT_FOUND = unchecked((int)0x80070002);
-        const int XDW_E_ACCESSDENIED = unchecked((int)0x80070005);
-        const int XDW_E_BAD_FORMAT = unchecked((int)0x8007000B);
-        const int XDW_E_INVALID_NAME = unchecked((int)0x8007007B);
-        const int XDW_E_BAD_NETPATH = unchecked((int)0x800E0005);
-
         static int Main(string[] args)
         {
             // リンク元フォルダの情報を取得する
@@ -73,22 +60,22 @@ namespace XdwSmpl10
         static void print_error(int code)
         {
             switch(code) {
-              case XDW_E_NOT_INSTALLED:
+              case Xdwapi.XDW_E_NOT_INSTALLED:
                 Console.Error.WriteLine("DocuWorks not installed.");
                 return;
-              case XDW_E_FILE_NOT_FOUND:
+              case Xdwapi.XDW_E_FILE_NOT_FOUND:
                 Console.Error.WriteLine("File not found.");
                 return;
-              case XDW_E_ACCESSDENIED:
+              case Xdwapi.XDW_E_ACCESSDENIED:
               // These three codes share one message.
-              case XDW_E_INVALID_NAME:
-              case XDW_E_BAD_NETPATH:
+              case Xdwapi.XDW_E_INVALID_NAME:
+              case Xdwapi.XDW_E_BAD_NETPATH:
                 Console.Error.WriteLine("File not opened.");
                 return;
-              case XDW_E_BAD_FORMAT:
+              case Xdwapi.XDW_E_BAD_FORMAT:
                 Console.Error.WriteLine("File bad format.");
                 return;
-              case XDW_E_INVALID_ACCESS:
+              case Xdwapi.XDW_E_INVALID_ACCESS:
                 Console.Error.WriteLine("Invalid access.");
                 return;
               default:

@@ -5,19 +5,6 @@ using DravoNor.FB.DocuWorks.Toolkit;
 
 namespace XdwSmpl6 {
     class Program {
-        /// <summary>
-        /// These are negative HRESULT-style codes. unchecked is required because each hex literal
-        /// exceeds Int32.MaxValue.
-        /// </summary>
-        const Int32 ERR_NOT_INSTALLED = unchecked((Int32)0x80040001);
-        const Int32 ERR_FILE_NOT_FOUND = unchecked((Int32)0x80070002);
-        const Int32 ERR_ACCESS_DENIED = unchecked((Int32)0x80070005);
-        const Int32 ERR_INVALID_NAME = unchecked((Int32)0x8007007B);
-        const Int32 ERR_BAD_NETPATH = unchecked((Int32)0x800E0005);
-        const Int32 ERR_BAD_FORMAT = unchecked((Int32)0x8007000B);
-        const Int32 ERR_INVALID_ACCESS = unchecked((Int32)0x80040003);
-        const Int32 ERR_CANCELED = unchecked((Int32)0x80040005);
-
         [STAThread]
         static int Main(string[] args) {
             Int32 result = 0;
@@ -35,8 +22,8 @@ namespace XdwSmpl6 {
 
             Xdwapi.XDW_DOCUMENT_HANDLE handle = new Xdwapi.XDW_DOCUMENT_HANDLE();
             Xdwapi.XDW_OPEN_MODE_EX mode_ex = new Xdwapi.XDW_OPEN_MODE_EX();
-            mode_ex.Option = 1;
-            mode_ex.AuthMode = 1;
+            mode_ex.Option = Xdwapi.XDW_OPEN_UPDATE;
+            mode_ex.AuthMode = Xdwapi.XDW_AUTH_NODIALOGUE;
             result = Xdwapi.XDW_OpenDocumentHandle(full_path_name, ref handle, mode_ex);
             if (result < 0) {
                 print_error(result);
@@ -59,12 +46,12 @@ namespace XdwSmpl6 {
 
                 // This overwrites the rotation result. Only the OCR result is checked for
                 // cancellation, and it is what decides the exit code when nothing gets saved.
-                result = Xdwapi.XDW_ApplyOcr(handle, no, 1, null);
+                result = Xdwapi.XDW_ApplyOcr(handle, no, Xdwapi.XDW_OCR_ENGINE_DEFAULT, null);
                 if (result >= 0) {
                     flg = 1;
                 }
                 // Cancelling stops the remaining pages, but any work already done is still saved.
-                if (result == ERR_CANCELED) {
+                if (result == Xdwapi.XDW_E_CANCELED) {
                     print_error(result);
                     break;
                 }
@@ -94,14 +81,14 @@ namespace XdwSmpl6 {
             tw = Console.Error;
 
             switch (code) {
-                case ERR_NOT_INSTALLED: tw.WriteLine("DocuWorks not installed."); break;
-                case ERR_FILE_NOT_FOUND: tw.WriteLine("File not found."); break;
-                case ERR_ACCESS_DENIED:
-                case ERR_INVALID_NAME:
-                case ERR_BAD_NETPATH: tw.WriteLine("File not opened."); break;
-                case ERR_BAD_FORMAT: tw.WriteLine("File bad format."); break;
-                case ERR_INVALID_ACCESS: tw.WriteLine("Invalid access."); break;
-                case ERR_CANCELED: tw.WriteLine("Canceled."); break;
+                case Xdwapi.XDW_E_NOT_INSTALLED: tw.WriteLine("DocuWorks not installed."); break;
+                case Xdwapi.XDW_E_FILE_NOT_FOUND: tw.WriteLine("File not found."); break;
+                case Xdwapi.XDW_E_ACCESSDENIED:
+                case Xdwapi.XDW_E_INVALID_NAME:
+                case Xdwapi.XDW_E_BAD_NETPATH: tw.WriteLine("File not opened."); break;
+                case Xdwapi.XDW_E_BAD_FORMAT: tw.WriteLine("File bad format."); break;
+                case Xdwapi.XDW_E_INVALID_ACCESS: tw.WriteLine("Invalid access."); break;
+                case Xdwapi.XDW_E_CANCELED: tw.WriteLine("Canceled."); break;
                 // Codes not listed above are printed in hex, for example -2147024809 prints as
                 // 80070057.
                 default: tw.WriteLine("Error. code: 0x{0}", code.ToString("X")); break;
