@@ -56,7 +56,7 @@ namespace XdwSmpl8
 
             // The page-form attributes only take effect after this update, and the update must
             // come before saving or the file keeps the old page form.
-            retVal = Xdwapi.XDW_UpdatePageForm(hDoc, 0);
+            retVal = Xdwapi.XDW_UpdatePageForm(hDoc, Xdwapi.XDW_PAGEFORM_STAY);
             //error check.
             if (retVal < 0)
             {
@@ -87,8 +87,7 @@ namespace XdwSmpl8
             // check whether the binder exist.
             if (System.IO.File.Exists(binder))
             {
-                // 0x80070050 == HRESULT_FROM_WIN32(ERROR_FILE_EXISTS).
-                print_error(unchecked((int)0x80070050));
+                print_error(Xdwapi.XDW_E_FILE_EXISTS);
                 return 0;
             }
 
@@ -130,7 +129,7 @@ namespace XdwSmpl8
             }
 
             // Update (the attribute of) the document.
-            retVal = Xdwapi.XDW_UpdatePageForm(hDoc, 0);
+            retVal = Xdwapi.XDW_UpdatePageForm(hDoc, Xdwapi.XDW_PAGEFORM_STAY);
             //error check.
             if (retVal < 0)
             {
@@ -184,8 +183,7 @@ namespace XdwSmpl8
             if (doc_info.DocType != Xdwapi.XDW_DT_DOCUMENT)
             {
                 Console.Error.WriteLine("Set DocuWorks document to the file.");
-                // 0x80070057 == E_INVALIDARG.
-                return unchecked((int)0x80070057);
+                return Xdwapi.XDW_E_INVALIDARG;
             }
 
             return retVal;
@@ -193,8 +191,8 @@ namespace XdwSmpl8
 
         /// <summary>
         /// Used for both the document and the binder; the type read from the handle decides the
-        /// text and alignment, so a binder gets "binder" text with alignment 2 and a plain document
-        /// gets alignment 0.
+        /// text and alignment, so a binder gets "binder" text aligned right and a plain document
+        /// is aligned left.
         /// </summary>
         static int set_pageform_attribute(Xdwapi.XDW_DOCUMENT_HANDLE handle)
         {
@@ -209,18 +207,18 @@ namespace XdwSmpl8
             }
 
             string format_text = null;
-            int alignment = 0;
+            int alignment = Xdwapi.XDW_ALIGN_LEFT;
 
             // the DocuWorks document.
             if (doc_info.DocType == Xdwapi.XDW_DT_DOCUMENT)
             {
                 format_text = "page number # in DocuWorks document";
-                alignment = 0;
+                alignment = Xdwapi.XDW_ALIGN_LEFT;
             }
             else // the binder document.	
             {
                 format_text = "page number # in DocuWorks binder";
-                alignment = 2;
+                alignment = Xdwapi.XDW_ALIGN_RIGHT;
             }
 
             // Both attributes go to the page-number form; an error on the text skips the
@@ -248,33 +246,32 @@ namespace XdwSmpl8
 
         static void print_error(int code)
         {
-            // Codes are compared as signed ints, so each HRESULT constant needs unchecked to fit;
-            // any code not listed falls to the generic "Error."
+            // Any code not listed falls to the generic "Error."
             switch (code)
             {
-                case unchecked((int)0x80040001):
+                case Xdwapi.XDW_E_NOT_INSTALLED:
                     Console.Error.WriteLine("DocuWorks not installed.");
                     break;
 
-                case unchecked((int)0x80070002):
+                case Xdwapi.XDW_E_FILE_NOT_FOUND:
                     Console.Error.WriteLine("File not found.");
                     break;
 
-                case unchecked((int)0x80070005):
-                case unchecked((int)0x8007007B):
-                case unchecked((int)0x800E0005):
+                case Xdwapi.XDW_E_ACCESSDENIED:
+                case Xdwapi.XDW_E_INVALID_NAME:
+                case Xdwapi.XDW_E_BAD_NETPATH:
                     Console.Error.WriteLine("File not opened.");
                     break;
 
-                case unchecked((int)0x8007000B):
+                case Xdwapi.XDW_E_BAD_FORMAT:
                     Console.Error.WriteLine("File bad format.");
                     break;
 
-                case unchecked((int)0x80070050):
+                case Xdwapi.XDW_E_FILE_EXISTS:
                     Console.Error.WriteLine("File exists.");
                     break;
 
-                case unchecked((int)0x80040003):
+                case Xdwapi.XDW_E_INVALID_ACCESS:
                     Console.Error.WriteLine("Invalid access.");
                     break;
 
