@@ -18,8 +18,8 @@ namespace XdwSmpl12
             Xdwapi.XDW_OPEN_MODE_EX open_mode = new Xdwapi.XDW_OPEN_MODE_EX();
             // The open options are set before the call because XDW_OpenDocumentHandle reads them
             // by value.
-            open_mode.Option = 0;
-            open_mode.AuthMode = 1;
+            open_mode.Option = Xdwapi.XDW_OPEN_READONLY;
+            open_mode.AuthMode = Xdwapi.XDW_AUTH_NODIALOGUE;
         	
         	int ret = Xdwapi.XDW_OpenDocumentHandle(args[0], ref doc_handle, open_mode);
 
@@ -72,7 +72,7 @@ namespace XdwSmpl12
                 // signature-module error code. The method then goes on to read the signature
                 // information even when the status update failed, so one bad signature does not
                 // hide the others.
-                if (ret == unchecked((int)0x800E0010))
+                if (ret == Xdwapi.XDW_E_SIGNATURE_MODULE)
                 {
                     print_module_error(sig_module_status.SignatureType, sig_module_status.ErrorStatus);
                 }
@@ -88,9 +88,9 @@ namespace XdwSmpl12
             {
                 print_sig_info(sig_info);
 
-                // SignatureType 100 and 102 are the only types with extra details. Any other type
-                // prints only the common fields.
-                if (sig_info.SignatureType == 100) //STAMP
+                // Stamp and PKI are the only types with extra details. Any other type prints only
+                // the common fields.
+                if (sig_info.SignatureType == Xdwapi.XDW_SIGNATURE_STAMP)
                 {
                     // data is boxed as a different structure depending on SignatureType. The cast
                     // is only valid inside the branch for the matching type, so a new signature
@@ -98,7 +98,7 @@ namespace XdwSmpl12
                     Xdwapi.XDW_SIGNATURE_STAMP_INFO_V5 stamp_info = (Xdwapi.XDW_SIGNATURE_STAMP_INFO_V5)data;
                     print_sig_stamp_info(stamp_info);
                 }
-                else if (sig_info.SignatureType == 102) //PKI
+                else if (sig_info.SignatureType == Xdwapi.XDW_SIGNATURE_PKI)
                 {
                     Xdwapi.XDW_SIGNATURE_PKI_INFO_V5 pki_info = (Xdwapi.XDW_SIGNATURE_PKI_INFO_V5)data;
                     print_sig_pki_info(pki_info);
@@ -130,7 +130,7 @@ namespace XdwSmpl12
             {
                 print_error(ret);
 
-                if (ret == unchecked((int)0x800E0010))
+                if (ret == Xdwapi.XDW_E_SIGNATURE_MODULE)
                 {
                     print_module_error(sig_module_status.SignatureType, sig_module_status.ErrorStatus);
                 }
@@ -144,10 +144,10 @@ namespace XdwSmpl12
 	        // skipped.
 	        switch(sig_info.SignatureType)
 	        {
-		        case 100:
+		        case Xdwapi.XDW_SIGNATURE_STAMP:
                     Console.WriteLine("DocuWorks electronic signature");
 			        break;
-		        case 102:
+		        case Xdwapi.XDW_SIGNATURE_PKI:
             	    Console.WriteLine("Electronic Certificate");
 			        break;
 		        default:
@@ -175,16 +175,16 @@ namespace XdwSmpl12
 	        // table below, so the two switches cannot be shared.
 	        switch(stamp_info.DocVerificationStatus)
 	        {
-		        case 0:
+		        case Xdwapi.XDW_SIGNATURE_STAMP_DOC_NONE:
     		        Console.WriteLine("Validity Unknown");
 			        break;
-		        case 1:
+		        case Xdwapi.XDW_SIGNATURE_STAMP_DOC_NOEDIT:
     		        Console.WriteLine("Not modified");
 			        break;
-		        case 2:
+		        case Xdwapi.XDW_SIGNATURE_STAMP_DOC_EDIT:
     		        Console.WriteLine("Modified");
 			        break;
-		        case 3:
+		        case Xdwapi.XDW_SIGNATURE_STAMP_DOC_BAD:
     		        Console.WriteLine("Problem");
 			        break;
 		        default:
@@ -194,13 +194,13 @@ namespace XdwSmpl12
 	        Console.WriteLine("    The verification result of the Electronic Signature : ");
 	        switch(stamp_info.StampVerificationStatus)
 	        {
-		        case 0:
+		        case Xdwapi.XDW_SIGNATURE_STAMP_STAMP_NONE:
     		        Console.WriteLine("Validity Unknown");
 			        break;
-		        case 1:
+		        case Xdwapi.XDW_SIGNATURE_STAMP_STAMP_TRUSTED:
     		        Console.WriteLine("Trustworthy");
 			        break;
-		        case 2:
+		        case Xdwapi.XDW_SIGNATURE_STAMP_STAMP_NOTRUST:
             	    Console.WriteLine("No trustworthy");
 			        break;
 		        default:
@@ -225,22 +225,22 @@ namespace XdwSmpl12
             // certificate was confirmed.
             switch (pki_info.DocVerificationStatus)
             {
-                case 0:
+                case Xdwapi.XDW_SIGNATURE_PKI_DOC_UNKNOWN:
                     Console.WriteLine("Not verified.");
                     break;
-                case 1:
+                case Xdwapi.XDW_SIGNATURE_PKI_DOC_GOOD:
                     Console.WriteLine("The DocuWorks file has not been edited. The trustworthiness of the Certificate used for the signature cannot be confirmed.");
                     break;
-                case 2:
+                case Xdwapi.XDW_SIGNATURE_PKI_DOC_MODIFIED:
                     Console.WriteLine("The DocuWorks file has been edited. The trustworthiness of the Certificate used for the signature cannot be confirmed.");
                     break;
-                case 3:
+                case Xdwapi.XDW_SIGNATURE_PKI_DOC_BAD:
                     Console.WriteLine("The DocuWorks file has one or more problems. Or the Certificate used for the signature is invalid.");
                     break;
-                case 4:
+                case Xdwapi.XDW_SIGNATURE_PKI_DOC_GOOD_TRUSTED:
                     Console.WriteLine("The DocuWorks file has not been edited. The trustworthiness of the Certificate used for the signature has been confirmed.");
                     break;
-                case 5:
+                case Xdwapi.XDW_SIGNATURE_PKI_DOC_MODIFIED_TRUSTED:
                     Console.WriteLine("The DocuWorks file has been edited. The trustworthiness of the Certificate used for the signature has been confirmed.");
                     break;
                 default:
@@ -252,19 +252,19 @@ namespace XdwSmpl12
             // Values 1 to 4 pair a trust level with offline or online revocation checking.
             switch (pki_info.CertVerificationType)
             {
-                case 0:
+                case Xdwapi.XDW_SIGNATURE_PKI_TYPE_LOW:
                     Console.WriteLine("The trustworthiness level of the Certificate is low.");
                     break;
-                case 1:
+                case Xdwapi.XDW_SIGNATURE_PKI_TYPE_MID_LOCAL:
                     Console.WriteLine("The trustworthiness level of the Certificate is middle. Revocation is checked offline.");
                     break;
-                case 2:
+                case Xdwapi.XDW_SIGNATURE_PKI_TYPE_MID_NETWORK:
                     Console.WriteLine("The trustworthiness level of the Certificate is middle. Revocation is checked online.");
                     break;
-                case 3:
+                case Xdwapi.XDW_SIGNATURE_PKI_TYPE_HIGH_LOCAL:
                     Console.WriteLine("The trustworthiness level of the Certificate is high. Revocation is checked offline.");
                     break;
-                case 4:
+                case Xdwapi.XDW_SIGNATURE_PKI_TYPE_HIGH_NETWORK:
                     Console.WriteLine("The trustworthiness level of the Certificate is high. Revocation is checked online.");
                     break;
                 default:
@@ -275,34 +275,34 @@ namespace XdwSmpl12
             Console.WriteLine("    The verification result of the certificate : ");
             switch(pki_info.CertVerificationStatus)
             {
-                case 0:
+                case Xdwapi.XDW_SIGNATURE_PKI_CERT_UNKNOWN:
                     Console.WriteLine("Not verified.");
                     break;
-                case 1:
+                case Xdwapi.XDW_SIGNATURE_PKI_CERT_OK:
                     Console.WriteLine("Valid.");
                     break;
-                case 2:
+                case Xdwapi.XDW_SIGNATURE_PKI_CERT_NO_ROOT_CERTIFICATE:
                     Console.WriteLine("Cannot find Root Certificate.");
                     break;
-                case 3:
+                case Xdwapi.XDW_SIGNATURE_PKI_CERT_NO_REVOCATION_CHECK:
                     Console.WriteLine("Failed to confirm revocation.");
                     break;
-                case 4:
+                case Xdwapi.XDW_SIGNATURE_PKI_CERT_OUT_OF_VALIDITY:
                     Console.WriteLine("Outside of the valid date.");
                     break;
-                case 5:
+                case Xdwapi.XDW_SIGNATURE_PKI_CERT_OUT_OF_VALIDITY_AT_SIGNED_TIME:
                     Console.WriteLine("Date of signature is outside of the valid date of the Certificate.");
                     break;
-                case 6:
+                case Xdwapi.XDW_SIGNATURE_PKI_CERT_REVOKE_CERTIFICATE:
                     Console.WriteLine("The Certificate is revoked.");
                     break;
-                case 7:
+                case Xdwapi.XDW_SIGNATURE_PKI_CERT_REVOKE_INTERMEDIATE_CERTIFICATE:
                     Console.WriteLine("The Intermediate Certificate is revoked.");
                     break;
-                case 8:
+                case Xdwapi.XDW_SIGNATURE_PKI_CERT_INVALID_SIGNATURE:
                     Console.WriteLine("The signature of the Certificate is invalid.");
                     break;
-                case 9:
+                case Xdwapi.XDW_SIGNATURE_PKI_CERT_INVALID_USAGE:
                     Console.WriteLine("The use of the key is invalid.");
                     break;
                 default:
@@ -319,26 +319,24 @@ namespace XdwSmpl12
         {
             switch (code)
 	        {
-		        // These HRESULT-style literals exceed int.MaxValue, so unchecked is needed to turn
-		        // them into the negative int values the toolkit returns.
-		        case unchecked((int)0x80040001):
+		        case Xdwapi.XDW_E_NOT_INSTALLED:
                     Console.Error.WriteLine("DocuWorks not installed.");
 			        break;
-		        case unchecked((int)0x80070002):
+		        case Xdwapi.XDW_E_FILE_NOT_FOUND:
                     Console.Error.WriteLine("File not found.");
 			        break;
-		        case unchecked((int)0x80070005):
-		        case unchecked((int)0x8007007B):
-		        case unchecked((int)0x800E0005):
+		        case Xdwapi.XDW_E_ACCESSDENIED:
+		        case Xdwapi.XDW_E_INVALID_NAME:
+		        case Xdwapi.XDW_E_BAD_NETPATH:
                     Console.Error.WriteLine("File not opened.");
 			        break;
-		        case unchecked((int)0x8007000B):
+		        case Xdwapi.XDW_E_BAD_FORMAT:
                     Console.Error.WriteLine("File bad format.");
 			        break;
-		        case unchecked((int)0x80040003):
+		        case Xdwapi.XDW_E_INVALID_ACCESS:
                     Console.Error.WriteLine("Invalid access.");
 			        break;
-		        case unchecked((int)0x800E0010):
+		        case Xdwapi.XDW_E_SIGNATURE_MODULE:
                     Console.Error.WriteLine("Error unique to the signature module occurred.");
 			        break;
 		        default:
@@ -355,30 +353,30 @@ namespace XdwSmpl12
         {
 	        switch(module)
 	        {
-		        case 100:
+		        case Xdwapi.XDW_SIGNATURE_STAMP:
                     Console.Error.WriteLine("DocuWorks Electronic Signature : ");
 			        switch (code)
 			        {
-				        case 1:
+				        case Xdwapi.XDW_SIGNATURE_STAMP_ERROR_NO_OPENING_CASE:
                             Console.Error.WriteLine("The processing failed because no open Electronic Signature Case exists.");
 					        break;
-				        case 2:
+				        case Xdwapi.XDW_SIGNATURE_STAMP_ERROR_NO_SELFSTAMP:
                             Console.Error.WriteLine("My Electronic Signature is not available in the Electronic Signature Case.");
 					        break;
-				        case 3:
+				        case Xdwapi.XDW_SIGNATURE_STAMP_ERROR_OUT_OF_VALIDITY:
                             Console.Error.WriteLine("The Electronic Signature is outside the valid date.");
 					        break;
-				        case 4:
+				        case Xdwapi.XDW_SIGNATURE_STAMP_ERROR_INVALID_DATA:
                             Console.Error.WriteLine("The processing failed because of uncomformity of data such as document to attach the signature and Electronic Signature Case.");
 					        break;
-				        case 100:
+				        case Xdwapi.XDW_SIGNATURE_STAMP_ERROR_OUT_OF_MEMORY:
                             Console.Error.WriteLine("The processing failed due to insufficient memory.");
 					        break;
-				        case 9999:
+				        case Xdwapi.XDW_SIGNATURE_STAMP_ERROR_UNKNOWN:
                             Console.Error.WriteLine("The processing failed due to unexpected error.");
 					        break;
 				        // In the DocuWorks signature module, 0 means success.
-				        case 0:
+				        case Xdwapi.XDW_SIGNATURE_STAMP_ERROR_OK:
                             Console.Error.WriteLine("The processing succeeded.");
 					        break;
 				        default:
@@ -386,73 +384,73 @@ namespace XdwSmpl12
 					        break;
 			        }
 			        break;
-		        case 102:
+		        case Xdwapi.XDW_SIGNATURE_PKI:
                     Console.Error.WriteLine("Electronic Certificate module : ");
 			        switch (code)
 			        {
-				        case 2:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_BAD_PLATFORM:
                             Console.Error.WriteLine("Executing environment is inappropriate.");
 					        break;
-				        case 3:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_WRITE_REG_ERROR:
                             Console.Error.WriteLine("Writing operation to the registry failed.");
 					        break;
-				        case 4:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_BAD_TRUST_LEVEL:
                             Console.Error.WriteLine("The set trustworthiness level is invalid.");
 					        break;
-				        case 5:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_BAD_REVOKE_CHECK_TYPE:
                             Console.Error.WriteLine("The set verification method is invalid.");
 					        break;
-				        case 6:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_BAD_AUTO_IMPORT_CERT_FLAG:
                             Console.Error.WriteLine("The value of auto registration flag of the Certificate is invalid.");
 					        break;
-				        case 7:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_BAD_SIGN_CONFIG:
                             Console.Error.WriteLine("The setting of the signature is invalid.");
 					        break;
-				        case 8:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_NO_IMAGE_FILE:
                             Console.Error.WriteLine("Image file does not exist.");
 					        break;
-				        case 9:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_BAD_SIGN_CERT:
                             Console.Error.WriteLine("The selected Certificate can no longer be used.");
 					        break;
-				        case 10:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_NO_SIGN_CERT:
                             Console.Error.WriteLine("The Certificate for signature is not selected.");
 					        break;
-				        case 11:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_NOT_USE_PRIVATE_KEY:
                             Console.Error.WriteLine("Access to Private key failed.");
 					        break;
-				        case 12:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_INVALID:
                             Console.Error.WriteLine("The Certificate is already revoked.");
 					        break;
-				        case 13:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_BAD_SIGN:
                             Console.Error.WriteLine("The signature of the Certificate is invalid.");
 					        break;
-				        case 14:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_REVOKE_CHECK_ERROR:
                             Console.Error.WriteLine("Revocation of the Certificate cannot be confirmed.");
 					        break;
-				        case 15:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_OUT_OF_VALIDITY:
                             Console.Error.WriteLine("The Certificate is outside the valid date.");
 					        break;
-				        case 16:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_NO_CERT:
                             Console.Error.WriteLine("The Certificate does not exist.");
 					        break;
-				        case 17:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_FAILURE_IMPOPT_CERT:
                             Console.Error.WriteLine("Registration of the Certificate failed.");
 					        break;
-				        case 18:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_NO_ROOT_CERT:
                             Console.Error.WriteLine("The Root Certificate does not exist.");
 					        break;
-				        case 19:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_BAD_CERT_SIZE:
                             Console.Error.WriteLine("The Certificate size is invalid.");
 					        break;
-				        case 20:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_BAD_ARG:
                             Console.Error.WriteLine("The argument is invalid.");
 					        break;
 				        // In the Electronic Certificate module, 0 means an unknown error and 1
 				        // means success, the reverse of the table above.
-				        case 0:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_UNKNOWN:
                             Console.Error.WriteLine("Unknown error.");
 					        break;
-				        case 1:
+				        case Xdwapi.XDW_SIGNATURE_PKI_ERROR_OK:
 					        Console.Error.WriteLine("The processing succeeded.");
 					        break;
 				        default:
