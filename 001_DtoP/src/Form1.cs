@@ -215,14 +215,14 @@ namespace DtoP
                     File.Delete(pdfPath);
                 }
 
-                // Step 1 & 2: バックグラウンドで目次取得 & PDF出力
+                // バックグラウンドで目次取得 & PDF出力
                 bool success = await Task.Run(() =>
                 {
                     // Xdwapi を使って目次をメモリに取得（UIブロックを避けるためワーカースレッドで実行）
                     XDW_DOCUMENT_HANDLE binderHandle = new XDW_DOCUMENT_HANDLE();
                     // A negative return value from the toolkit means failure. The handle is closed
                     // only when the open call succeeds.
-                    int ret = XDW_OpenDocumentHandle(binderPath, ref binderHandle, (XDW_OPEN_MODE_EX)null);
+                    int ret = XDW_OpenDocumentHandle(binderPath, ref binderHandle, null);
                     
                     if (ret < 0)
                     {
@@ -234,9 +234,9 @@ namespace DtoP
                         XDW_DOCUMENT_INFO binderInfo = new XDW_DOCUMENT_INFO();
                         ret = XDW_GetDocumentInformation(binderHandle, ref binderInfo);
                         
-                        // DocType 1 is required before the handle is treated as a binder. Any
-                        // other type returns false, and nothing is printed.
-                        if (ret < 0 || binderInfo.DocType != 1)
+                        // Only a binder is read further. Any other type returns false, and
+                        // nothing is printed.
+                        if (ret < 0 || binderInfo.DocType != XDW_DT_BINDER)
                         {
                             return false;
                         }
@@ -282,7 +282,7 @@ namespace DtoP
                     return;
                 }
 
-                // Step 3: PDFに目次を追加（バックグラウンドで実行）
+                // PDFに目次を追加（バックグラウンドで実行）
                 UpdateStatus("PDFにしおりを書き込み中...");
                 // Runs only after the wait has found the PDF readable with no sharing, because
                 // PdfSharp then rewrites the file in place.
